@@ -17,8 +17,11 @@ namespace EneCon.Tests
 		{
 			DirectInputTests.Controllers("0");
 			string state = null;
-			using (Timer timer = new Timer { Interval = 300 }) {
+			int timerTicks = 0;
+			using (Timer timer = new Timer { Interval = 100 }) {
 				timer.Tick += (sender, e) => {
+					// The first tick can come before the program's first tick, while it starts.
+					if (++timerTicks < 5) return;
 					Form form = Application.OpenForms[0];
 					state = Rows(form).Items[0].SubItems[3].Text;
 					form.Close();
