@@ -79,9 +79,9 @@ namespace DirectXUtl
             }
             public bool getTrigButton(int n)
             {
-                // True only on the poll where the button went from 0 to pressed; both arrays must
-                // be filled, so at least two polls are needed first.
-                if (buttons[n] > 0 && trigButtons[n] == 0) return true;
+                // True only on the poll where the button went from 0 to pressed; on the first poll
+                // there is no last state yet, so a held button counts as just pressed.
+                if (buttons[n] > 0 && (trigButtons == null || trigButtons[n] == 0)) return true;
                 else return false;
             }
         }
@@ -150,7 +150,7 @@ namespace DirectXUtl
         }
         public bool getTrigButton(int jsnum, int btnum)
         {
-            if (joystickData.Count > jsnum && joystickData[jsnum].buttons[btnum] > 0 && joystickData[jsnum].trigButtons[btnum] == 0) return true;
+            if (joystickData.Count > jsnum && joystickData[jsnum].buttons[btnum] > 0 && (joystickData[jsnum].trigButtons == null || joystickData[jsnum].trigButtons[btnum] == 0)) return true;
             else return false;
         }
         public bool getAllJoystickPressButton(out int jsnum, out int btnum)

@@ -38,6 +38,8 @@ namespace EneCon.Tests
 				input.initializeJoystick(form);
 				Assert.Equal(2, input.joystickData.Count);
 				input.poll();
+				Assert.True(input.joystickData[1].getTrigButton(3));
+				Assert.True(input.getTrigButton(1, 1));
 				input.poll();
 				DirectXUtl.DirectInput.JoystickData pad = input.joystickData[0];
 				int n;
