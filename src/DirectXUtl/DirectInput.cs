@@ -150,7 +150,7 @@ namespace DirectXUtl
         }
         public bool getTrigButton(int jsnum, int btnum)
         {
-            if (joystickData.Count > jsnum && joystickData[jsnum].buttons[btnum] > 0 && (joystickData[jsnum].trigButtons == null || joystickData[jsnum].trigButtons[btnum] == 0)) return true;
+            if (joystickData.Count > jsnum && joystickData[jsnum].getTrigButton(btnum)) return true;
             else return false;
         }
         public bool getAllJoystickPressButton(out int jsnum, out int btnum)
