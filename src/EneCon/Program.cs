@@ -25,13 +25,13 @@ namespace EneCon
 				// Deadline is the current tick count plus r_Interval milliseconds in Stopwatch
 				// ticks; with a 10,000,000 Hz counter and r_Interval 16, that is 160,000 ticks
 				// ahead.
-				long endtime = (long)((decimal)nowtime + (decimal)milliFreq * form1.r_Interval);
+				long endtime = nowtime + milliFreq * form1.r_Interval;
 				while (form1.Created) {
 					nowtime = Stopwatch.GetTimestamp();
 					if (nowtime >= endtime) {
 						// The next deadline counts from now, not the old deadline, so a late tick
 						// is never caught up by firing twice.
-						endtime = (long)((decimal)nowtime + (decimal)milliFreq * form1.r_Interval);
+						endtime = nowtime + milliFreq * form1.r_Interval;
 						form1.Ticker();
 					}
 					// Sleeping 1 ms keeps the loop from spinning a whole core between deadlines.
