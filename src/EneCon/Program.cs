@@ -35,7 +35,7 @@ namespace EneCon
 						form1.Ticker();
 					}
 					// Sleeping 1 ms keeps the loop from spinning a whole core between deadlines.
-					System.Threading.Thread.Sleep(1);
+					Thread.Sleep(1);
 					// Without DoEvents the form would never paint, take input or close, since this
 					// loop replaces Application.Run.
 					Application.DoEvents();
